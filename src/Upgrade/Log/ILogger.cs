@@ -1,0 +1,9 @@
+using System;
+
+namespace Veldevik.ExtensibilityStudio.ProjectConverter.Upgrade.Log
+{
+    internal interface ILogger : IDisposable
+    {
+        void Log(string message);
+    }
+}

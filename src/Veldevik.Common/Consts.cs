@@ -1,0 +1,6 @@
+namespace Veldevik.Common
+{
+    internal static class Consts
+    {
+    }
+}
