@@ -30,7 +30,13 @@ namespace Veldevik.ExtensibilityStudio.ProjectConverter.UI.Views.Parameters
 
         public ICommand StartUpgradeCommand => this.startUpgradeCommand ?? (this.startUpgradeCommand = new RelayCommand(() =>
         {
-            this.configurationProvider.Configuration = this.GetEffectiveConfiguration();
+            try {
+                this.configurationProvider.Configuration = this.GetEffectiveConfiguration();
+            }
+            catch (ArgumentException e) {
+                MessageBox.Show(e.Message);
+                return;
+            }
 
             if (this.CanStartUpgrade(out var message))
             {
@@ -91,6 +97,7 @@ namespace Veldevik.ExtensibilityStudio.ProjectConverter.UI.Views.Parameters
                 this.RootDirectoryPath = this.defaultConfiguration.UserProjectsRootDirectory.FullName;
                 this.RemoveHintPaths = this.defaultConfiguration.RemoveHintPathsFromMsBuildProjects;
                 this.ProcessSubfolders = this.defaultConfiguration.ProcessSubfolders;
+                this.OnPropertyChanged(string.Empty);
             }
         }
 
