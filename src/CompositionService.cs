@@ -17,7 +17,7 @@ namespace Veldevik.ExtensibilityStudio.ProjectConverter
         private IViewModelFactory ViewModelFactory => this;
 
         ViewModelBase IViewModelFactory.CreateViewModel(System.Type viewModelType)
-            => (ViewModelBase)container.GetExports(viewModelType, null, null).First().Value;
+            => (ViewModelBase)this.container.GetExports(viewModelType, null, null).First().Value;
 
         public ViewManager Compose(MainWindow mainWindow)
         {
